@@ -58,6 +58,14 @@ namespace RenlaRio.UrlRedirect
 				return;
 			}
 
+			// find the configured url that matches the requested path
+			foreach (RenlaRio.UrlRedirect.Configuration2.UrlElement Url in this.m_Config.Urls) {
+				if (string.Compare(Url.InUrl, Appl.Request.Path, true) == 0) {
+					strInPath = Url.OutUrl;
+					break;
+				}
+			}
+
 			if(strInPath.Length > 0) {
 				Appl.Context.Response.Redirect(strInPath);
 			}

@@ -19,6 +19,13 @@ check() {
 	if eval "$2"; then PASSED=$((PASSED + 1)); else FAILED=$((FAILED + 1)); echo "FAILED: $1"; fi
 }
 
+serve shipped ''
+check "configured urls redirect, ignoring case" '[ "$(get /old.aspx)" = "302 /new.aspx" ] && [ "$(get /Moved.ASPX)" = "302 http://www.example.com/moved.html" ]'
+check "other paths are not redirected" '[ "$(get /other.aspx)" = "404 " ]'
+
+serve disabled 's/enabled="true"/enabled="false"/'
+check "disabled module does not redirect" '[ "$(get /old.aspx)" = "404 " ]'
+
 serve missing '/<configSections>/,/<\/configSections>/d; /<renlaRio>/,/<\/renlaRio>/d'
 check "missing section fails each request and is logged" '[ "$(get /old.aspx)" = "500 " ] && grep -q "Can not locate renlaRio/urlRedirect web.config configuration section" "$S/body" && grep -rq "Can not locate renlaRio/urlRedirect" "$S/run/eventlog"'
 
