@@ -67,6 +67,10 @@ namespace RenlaRio.UrlRedirect
 			}
 
 			if(strInPath.Length > 0) {
+				// write the redirect to the trace file
+				if (this.m_Config.Trace == true) {
+					System.IO.File.AppendAllText(this.GetTraceFilePath(), DateTime.Now + " " + Appl.Request.Path + " -> " + strInPath + Environment.NewLine);
+				}
 				Appl.Context.Response.Redirect(strInPath);
 			}
 		} //==> End of OnBeginRequest( EventHandler and Event)

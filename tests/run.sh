@@ -26,6 +26,9 @@ check "other paths are not redirected" '[ "$(get /other.aspx)" = "404 " ]'
 serve disabled 's/enabled="true"/enabled="false"/'
 check "disabled module does not redirect" '[ "$(get /old.aspx)" = "404 " ]'
 
+serve trace 's/trace="false"/trace="true"/'
+check "trace writes each redirect" '[ "$(get /old.aspx)" = "302 /new.aspx" ] && grep -q " /old.aspx -> /new.aspx" "$S/UrlRedirectTrace.txt"'
+
 serve missing '/<configSections>/,/<\/configSections>/d; /<renlaRio>/,/<\/renlaRio>/d'
 check "missing section fails each request and is logged" '[ "$(get /old.aspx)" = "500 " ] && grep -q "Can not locate renlaRio/urlRedirect web.config configuration section" "$S/body" && grep -rq "Can not locate renlaRio/urlRedirect" "$S/run/eventlog"'
 
