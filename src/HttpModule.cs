@@ -50,7 +50,7 @@ namespace RenlaRio.UrlRedirect
 
 			// The settings are read again on each request, and GetConfig throws when the section
 			// is missing, so every request fails without it.
-			string strInPath = string.Empty;
+			string strOutUrl = string.Empty;
 			HttpApplication Appl = (HttpApplication)sender;
 
 			// is the module is not enabled
@@ -61,17 +61,17 @@ namespace RenlaRio.UrlRedirect
 			// find the configured url that matches the requested path
 			foreach (RenlaRio.UrlRedirect.Configuration2.UrlElement Url in this.m_Config.Urls) {
 				if (string.Compare(Url.InUrl, Appl.Request.Path, true) == 0) {
-					strInPath = Url.OutUrl;
+					strOutUrl = Url.OutUrl;
 					break;
 				}
 			}
 
-			if(strInPath.Length > 0) {
+			if(strOutUrl.Length > 0) {
 				// write the redirect to the trace file
 				if (this.m_Config.Trace == true) {
-					System.IO.File.AppendAllText(this.GetTraceFilePath(), DateTime.Now + " " + Appl.Request.Path + " -> " + strInPath + Environment.NewLine);
+					System.IO.File.AppendAllText(this.GetTraceFilePath(), DateTime.Now + " " + Appl.Request.Path + " -> " + strOutUrl + Environment.NewLine);
 				}
-				Appl.Context.Response.Redirect(strInPath);
+				Appl.Context.Response.Redirect(strOutUrl);
 			}
 		} //==> End of OnBeginRequest( EventHandler and Event)
 
